@@ -120,9 +120,16 @@ void ShowButton(GameObject button)
     Console.WriteLine(button.name + ": pixel rect x " + left.ToString("F1") + " y " + bottom.ToString("F1") + " width " + gui.pixelInset.width.ToString("F1") + " height " + gui.pixelInset.height.ToString("F1") + ", shown " + gui.enabled);
 }
 
+// Filtered once a frame, as a game reads it: first at once, then after 500 frames.
 void ShowAccelerometer(string when)
 {
-    Console.WriteLine("accelerometer " + when + ": raw " + new Vector3(BririVex.rawX, BririVex.rawY, BririVex.rawZ) + ", filtered " + new Vector3(BririVex.x, BririVex.y, BririVex.z));
+    Vector3 first = new Vector3(BririVex.x, BririVex.y, BririVex.z);
+    Vector3 settled = first;
+    for (int frame = 1; frame < 500; frame++)
+    {
+        settled = new Vector3(BririVex.x, BririVex.y, BririVex.z);
+    }
+    Console.WriteLine("accelerometer " + when + ": raw " + new Vector3(BririVex.rawX, BririVex.rawY, BririVex.rawZ) + ", filtered " + first + " at once, " + settled + " after 500 frames");
 }
 
 void ShowCamera(string view)

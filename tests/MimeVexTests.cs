@@ -35,6 +35,30 @@ public class BririVexTests : EngineTest
         Assert.Equal(0f, BririVex.x, 4);
         Assert.Equal(0f, BririVex.y, 4);
     }
+
+    [Fact]
+    public void CaliberateZeroesZAtTheRestPoseToo()
+    {
+        Input.acceleration = new Vector3(0, 0, -1);
+        BririVex.Caliberate();
+        Assert.Equal(0f, BririVex.rawZ);
+        Settle();
+        Assert.Equal(0f, BririVex.z, 4);
+    }
+
+    [Fact]
+    public void FilteredReadingMovesTowardASuddenTiltOverManyReads()
+    {
+        BririVex.Caliberate();
+        Settle();
+        Input.acceleration = new Vector3(1, 0, 0);
+        Assert.Equal(0.01f, BririVex.x, 4);
+        for (int read = 2; read < 100; read++)
+        {
+            _ = BririVex.x;
+        }
+        Assert.Equal(1 - MathF.Pow(0.99f, 100), BririVex.x, 3);
+    }
 }
 
 public class TrafficManagerTests : EngineTest
@@ -148,5 +172,19 @@ public class SecondayAngleSmoothFollowTests : EngineTest
         follow.SecondaryView = true;
         Frames(300);
         AssertAt(3 - 8.66025f, 5, 5);
+    }
+
+    [Fact]
+    public void TurnsTheShortWayRoundPastNorth()
+    {
+        cameraObject.transform.localRotation = Quaternion.Euler(0, 5, 0);
+        target.transform.localRotation = Quaternion.Euler(0, 350, 0);
+        follow.target = target.transform;
+        cameraObject.SendMessage("Start");
+
+        // Half way at rotationDamping 0.5 over a frame of 1 s: 357.5, not 177.5.
+        Time.deltaTime = 1;
+        cameraObject.SendMessage("LateUpdate");
+        Assert.Equal(357.5f, cameraObject.transform.eulerAngles.y, 2);
     }
 }

@@ -16,8 +16,8 @@ namespace MimeVex
         {
             get
             {
-                // With the defaults the factor is 0.01 / 0.001 = 10. Lerp clamps it to 1, so the
-                // filtered value equals the current reading.
+                // With the defaults the factor is 0.01 / 1 = 0.01, so each read moves the filtered
+                // value 1% of the way toward the current reading.
                 float accelFilter = AccelerometerUpdateInterval / LowPassKernelWidthInSeconds;
                 lowPassValue = Vector3.Lerp(lowPassValue, Input.acceleration, accelFilter);
                 return (lowPassValue.x + CaliberationX);
@@ -54,20 +54,20 @@ namespace MimeVex
         private static float CaliberationZ = 0;
 
         private static float AccelerometerUpdateInterval = 1.0f / 100.0f;
-        private static float LowPassKernelWidthInSeconds = 0.001f;
+        private static float LowPassKernelWidthInSeconds = 1.0f;
         private static Vector3 lowPassValue = Vector3.zero;
         #endregion
 
         #region Methods
         /// <summary>
-        /// Takes the current tilt as the rest pose. Later x and y read near zero while the device
-        /// is held this way.
+        /// Takes the current tilt as the rest pose. Later x, y and z read near zero while the
+        /// device is held this way.
         /// </summary>
         public static void Caliberate()
         {
             CaliberationX = -Input.acceleration.x;
             CaliberationY = -Input.acceleration.y;
-            CaliberationZ = (Input.acceleration.z);
+            CaliberationZ = -(Input.acceleration.z);
         }
         #endregion
     }

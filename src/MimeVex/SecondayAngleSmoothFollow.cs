@@ -109,8 +109,8 @@ namespace MimeVex
             float currentRotationAngle = transform.eulerAngles.y;
             float currentHeight = transform.position.y;
 
-            // Damp the rotation around the y-axis
-            currentRotationAngle = Mathf.Lerp(currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
+            // Damp the rotation around the y-axis, the short way round
+            currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
 
             // Damp the height
             currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);

@@ -191,6 +191,17 @@ namespace UnityEngine
             return a + (b - a) * Clamp01(t);
         }
 
+        // Lerp between angles in degrees, taking the shorter way round.
+        public static float LerpAngle(float a, float b, float t)
+        {
+            float delta = Repeat(b - a, 360);
+            if (delta > 180)
+            {
+                delta -= 360;
+            }
+            return a + delta * Clamp01(t);
+        }
+
         // Wraps t into 0..length.
         internal static float Repeat(float t, float length)
         {
