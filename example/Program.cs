@@ -95,9 +95,10 @@ void Frames(int count)
         {
             go.SendMessage("LateUpdate");
         }
-        if ((int)level.GetValue(traffic) != shownLevel)
+        int trafficLevel = (int)level.GetValue(traffic);
+        if (trafficLevel != shownLevel)
         {
-            shownLevel = (int)level.GetValue(traffic);
+            shownLevel = trafficLevel;
             Console.WriteLine("level " + shownLevel + " at " + Time.time.ToString("F2") + " s");
         }
     }
@@ -115,9 +116,8 @@ void Click(GameObject button)
 void ShowButton(GameObject button)
 {
     GUITexture gui = button.GetComponent<GUITexture>();
-    float left = button.transform.position.x * Screen.width + gui.pixelInset.x;
-    float bottom = button.transform.position.y * Screen.height + gui.pixelInset.y;
-    Console.WriteLine(button.name + ": pixel rect x " + left.ToString("F1") + " y " + bottom.ToString("F1") + " width " + gui.pixelInset.width.ToString("F1") + " height " + gui.pixelInset.height.ToString("F1") + ", shown " + gui.enabled);
+    Rect rect = gui.GetScreenRect();
+    Console.WriteLine(button.name + ": pixel rect x " + rect.x.ToString("F1") + " y " + rect.y.ToString("F1") + " width " + rect.width.ToString("F1") + " height " + rect.height.ToString("F1") + ", shown " + gui.enabled);
 }
 
 // Filtered once a frame, as a game reads it: first at once, then after 500 frames.

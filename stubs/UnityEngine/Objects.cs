@@ -187,10 +187,14 @@ namespace UnityEngine
 
         public bool HitTest(Vector3 screenPosition)
         {
-            float left = transform.position.x * Screen.width + pixelInset.x;
-            float bottom = transform.position.y * Screen.height + pixelInset.y;
-            return screenPosition.x >= left && screenPosition.x <= left + pixelInset.width
-                && screenPosition.y >= bottom && screenPosition.y <= bottom + pixelInset.height;
+            Rect rect = GetScreenRect();
+            return screenPosition.x >= rect.x && screenPosition.x <= rect.x + rect.width
+                && screenPosition.y >= rect.y && screenPosition.y <= rect.y + rect.height;
+        }
+
+        public Rect GetScreenRect()
+        {
+            return new Rect(transform.position.x * Screen.width + pixelInset.x, transform.position.y * Screen.height + pixelInset.y, pixelInset.width, pixelInset.height);
         }
     }
 
