@@ -63,7 +63,7 @@ namespace MimeVex
                 Vector3 CarOriginCoordinates = new Vector3(xAxisLanes[Random.Range(0, xAxisLanes.Length)], yAxis, Player.position.z + mainCamera.farClipPlane);
                 
                 int carIndex = Random.Range(0, cars.Length);
-                GameObject car = Instantiate(cars[carIndex], CarOriginCoordinates, Quaternion.identity) as GameObject;
+                Instantiate(cars[carIndex], CarOriginCoordinates, Quaternion.identity);
                 LastNotedTime = Time.time;
             }
         }
