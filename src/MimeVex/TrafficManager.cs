@@ -17,7 +17,7 @@ namespace MimeVex
 
         public float levelTimeSpan = 1.0f; // change difficulty levels by changing this variable
 
-        private int defficultyLevel = 1;   // with time player moves this variabl ot 1
+        private int defficultyLevel = 1;   // rises from 1 as time goes by
 
         public float MinTimeSpan = 2.0f;
         public float MaxTimeSpan = 14.0f;
