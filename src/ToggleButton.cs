@@ -1,15 +1,12 @@
 using UnityEngine;
 
 /// <summary>
+/// This class works with the settings button to toggle whether the game is 
+/// running at a fixed frame rate or not.
 /// Runs in edit mode so the layout previews in the editor.
 /// </summary>
 [RequireComponent(typeof(GUITexture))]
 [ExecuteInEditMode]
-
-/// <summary>
-/// This cass works with the settings button to toggle whether the game is 
-/// running at a fixed frame rate or not.
-/// </summary>
 public class ToggleButton : MonoBehaviour
 {
     #region Instance Variables
