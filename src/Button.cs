@@ -225,8 +225,8 @@ public class Button : MonoBehaviour
             }
             if (dakenOnSelection)
             {
-                // Eases the brightness part way back toward 0.5 and drops the press scaling.
-                float col = Mathf.Lerp(GetComponent<GUITexture>().color.r, 0.5f, 40f * Time.deltaTime);
+                // Restores the normal 0.5 brightness and drops the press scaling.
+                float col = 0.5f;
                 GetComponent<GUITexture>().color = new Color(col, col, col, 0.5f);
             }
             if (scaleUpOnSelection)

@@ -61,16 +61,16 @@ public class Button2 : MonoBehaviour
 
         if (designWidth > designHeight)
         {
-            // Scales by both screen ratios. With a 960x640 design on 1920x1080, a width of 100
-            // becomes 100 × 1080/640 × 1920/960 = 337.5 px.
-            scaledDimensions.width = (dimensions.width) * Screen.height / designHeight * (Screen.width / designWidth) * (1 + scaling);
-            scaledDimensions.height = (dimensions.height) * Screen.height / designHeight * (Screen.width / designWidth) * (1 + scaling);
+            // Scales by the screen height. With a 960x640 design on 1920x1080, a width of 100
+            // becomes 100 × 1080/640 = 168.75 px.
+            scaledDimensions.width = (dimensions.width) * Screen.height / designHeight * (1 + scaling);
+            scaledDimensions.height = (dimensions.height) * Screen.height / designHeight * (1 + scaling);
 
         }
         else
         {
-            scaledDimensions.width = (dimensions.width) * Screen.width / designWidth * (Screen.height / designHeight) * (1 + scaling);
-            scaledDimensions.height = (dimensions.height) * Screen.width / designWidth * (Screen.height / designHeight) * (1 + scaling);
+            scaledDimensions.width = (dimensions.width) * Screen.width / designWidth * (1 + scaling);
+            scaledDimensions.height = (dimensions.height) * Screen.width / designWidth * (1 + scaling);
 
         }
         // Centres the inset on the transform position.
@@ -103,13 +103,13 @@ public class Button2 : MonoBehaviour
         if (designWidth > designHeight)
         {
             // Eases the size at 20 × deltaTime, so the pressed scale-up animates.
-            scaledDimensions.width = Mathf.Lerp(scaledDimensions.width, (dimensions.width) * Screen.height / designHeight * (Screen.width / designWidth) * (1 + scaling), 20f * Time.deltaTime);
-            scaledDimensions.height = Mathf.Lerp(scaledDimensions.height, (dimensions.height) * Screen.height / designHeight * (Screen.width / designWidth) * (1 + scaling), 20f * Time.deltaTime);
+            scaledDimensions.width = Mathf.Lerp(scaledDimensions.width, (dimensions.width) * Screen.height / designHeight * (1 + scaling), 20f * Time.deltaTime);
+            scaledDimensions.height = Mathf.Lerp(scaledDimensions.height, (dimensions.height) * Screen.height / designHeight * (1 + scaling), 20f * Time.deltaTime);
         }
         else
         {
-            scaledDimensions.width = Mathf.Lerp(scaledDimensions.width, (dimensions.width) * Screen.width / designWidth * (Screen.height / designHeight) * (1 + scaling), 20f * Time.deltaTime);
-            scaledDimensions.height = Mathf.Lerp(scaledDimensions.height, (dimensions.height) * Screen.width / designWidth * (Screen.height / designHeight) * (1 + scaling), 20f * Time.deltaTime);
+            scaledDimensions.width = Mathf.Lerp(scaledDimensions.width, (dimensions.width) * Screen.width / designWidth * (1 + scaling), 20f * Time.deltaTime);
+            scaledDimensions.height = Mathf.Lerp(scaledDimensions.height, (dimensions.height) * Screen.width / designWidth * (1 + scaling), 20f * Time.deltaTime);
         }
 
         scaledDimensions.x = -scaledDimensions.width / 2;
@@ -211,8 +211,8 @@ public class Button2 : MonoBehaviour
         }
         if (dakenOnSelection)
         {
-            // Eases part way back toward 0.5 brightness and clears the press scaling.
-            float col = Mathf.Lerp(GetComponent<GUITexture>().color.r, 0.5f, 40f * Time.deltaTime);
+            // Restores the normal 0.5 brightness and clears the press scaling.
+            float col = 0.5f;
             GetComponent<GUITexture>().color = new Color(col, col, col, 0.5f);
         }
         if (scaleUpOnSelection)

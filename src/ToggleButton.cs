@@ -55,10 +55,10 @@ public class ToggleButton : MonoBehaviour
         GetComponent<GUITexture>().texture = currentTexture;
 
 
-        // Always uses the landscape formula, scaled by both screen ratios. A width of 100 on
-        // 1920x1080 against 960x640 becomes 337.5 px.
-        scaledDimensions.width = (dimensions.width) * Screen.height / designHeight * (Screen.width / designWidth) * (1 + scaling);
-        scaledDimensions.height = (dimensions.height) * Screen.height / designHeight * (Screen.width / designWidth) * (1 + scaling);
+        // Always uses the landscape formula, scaled by the screen height. A width of 100 on
+        // 1920x1080 against 960x640 becomes 168.75 px.
+        scaledDimensions.width = (dimensions.width) * Screen.height / designHeight * (1 + scaling);
+        scaledDimensions.height = (dimensions.height) * Screen.height / designHeight * (1 + scaling);
 
         scaledDimensions.x = -scaledDimensions.width / 2;
         scaledDimensions.y = -scaledDimensions.height / 2;
@@ -67,9 +67,9 @@ public class ToggleButton : MonoBehaviour
 
         transform.position = new Vector3((dimensions.x / designWidth) + (dimensions.width / 2) / designWidth, (dimensions.y / designHeight) + (dimensions.height / 2) / designHeight,zOrder);
 
-        // Sends this object to the getter so the receiver can report state back. Only a non-null
-        // name is checked.
-        if(ClassReference != null && GetterMethod != null)
+        // Sends this object to the getter so the receiver can report state back. A name left
+        // unset, null or empty, sends nothing.
+        if(ClassReference != null && !string.IsNullOrEmpty(GetterMethod))
         {
             ClassReference.SendMessage(GetterMethod, this.gameObject);
         }
@@ -95,7 +95,7 @@ public class ToggleButton : MonoBehaviour
     void Update()
     {
         // Polls the state every frame, so the texture follows changes made elsewhere.
-        if (ClassReference != null && GetterMethod != null)
+        if (ClassReference != null && !string.IsNullOrEmpty(GetterMethod))
         {
             ClassReference.SendMessage(GetterMethod, this.gameObject);
         }
@@ -110,9 +110,9 @@ public class ToggleButton : MonoBehaviour
         }
         // Lerp the dimensions to get a smooth effect when the button is scaled up
 
-        scaledDimensions.width = Mathf.Lerp(scaledDimensions.width, (dimensions.width) * Screen.height / designHeight * (Screen.width / designWidth) * (1 + scaling), 20f * Time.deltaTime);
+        scaledDimensions.width = Mathf.Lerp(scaledDimensions.width, (dimensions.width) * Screen.height / designHeight * (1 + scaling), 20f * Time.deltaTime);
         // Eases the size at 20 × deltaTime for a smooth press scale-up.
-        scaledDimensions.height = Mathf.Lerp(scaledDimensions.height, (dimensions.height) * Screen.height / designHeight * (Screen.width / designWidth) * (1 + scaling), 20f * Time.deltaTime);
+        scaledDimensions.height = Mathf.Lerp(scaledDimensions.height, (dimensions.height) * Screen.height / designHeight * (1 + scaling), 20f * Time.deltaTime);
 
         scaledDimensions.x = -scaledDimensions.width / 2;
         scaledDimensions.y = -scaledDimensions.height / 2;
@@ -142,7 +142,7 @@ public class ToggleButton : MonoBehaviour
 
     void OnMouseUpAsButton()
     {
-        if (ClassReference != null && SetterMethod != null)
+        if (ClassReference != null && !string.IsNullOrEmpty(SetterMethod))
         {
             // Asks the receiver to flip the state. toggled changes only when it is reported back
             // through SetToggeled.
@@ -156,8 +156,8 @@ public class ToggleButton : MonoBehaviour
 
         if (dakenOnSelection)
         {
-            // Eases brightness part way back toward 0.5 and clears the scaling.
-            float col = Mathf.Lerp(GetComponent<GUITexture>().color.r, 0.5f, 40f * Time.deltaTime);
+            // Restores the normal 0.5 brightness and clears the scaling.
+            float col = 0.5f;
             GetComponent<GUITexture>().color = new Color(col, col, col, 0.5f);
         }
         if (scaleUpOnSelection)

@@ -10,8 +10,8 @@ public class ButtonTest : ButtonTests<Button>
 
 public class Button2Test : ButtonTests<Button2>
 {
-    // Button2 scales by both screen ratios: 1080 / 640 × 1920 / 960.
-    protected override float Scale => 1080f / 640f * 2;
+    // Button2 scales by the screen height alone as well, not by both ratios.
+    protected override float Scale => 1080f / 640f;
 }
 
 /// <summary>
@@ -113,7 +113,7 @@ public abstract class ButtonTests<T> : EngineTest where T : MonoBehaviour, new()
             button.gameObject.SendMessage("Update");
         }
         Assert.Same(normal, gui.texture);
-        Assert.Equal(dark + (0.5f - dark) * 0.5f, gui.color.r, 5);
+        Assert.Equal(0.5f, gui.color.r, 5);
         Assert.Equal(100 * Scale, gui.pixelInset.width, 3);
     }
 

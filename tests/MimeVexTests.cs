@@ -161,7 +161,7 @@ public class SecondayAngleSmoothFollowTests : EngineTest
     }
 
     [Fact]
-    public void WaitsForATargetAndFollowsOneSetAfterStart()
+    public void WaitsForATargetAndFollowsOneSetAfterStartOrSwappedIn()
     {
         cameraObject.SendMessage("Start");
         Frames(10);
@@ -172,6 +172,12 @@ public class SecondayAngleSmoothFollowTests : EngineTest
         follow.SecondaryView = true;
         Frames(300);
         AssertAt(3 - 8.66025f, 5, 5);
+
+        GameObject other = new GameObject("Other");
+        other.transform.localPosition = new Vector3(-3, 0, 0);
+        follow.target = other.transform;
+        Frames(300);
+        AssertAt(-3 - 8.66025f, 5, 5);
     }
 
     [Fact]

@@ -45,6 +45,8 @@ public class ToggleButtonTests : EngineTest
         GUITexture gui = toggle.GetComponent<GUITexture>();
         toggle.gameObject.SendMessage("Update");
         Assert.Same(off, gui.texture);
+        // Sized by the screen height alone: 1080 / 640.
+        Assert.Equal(100 * 1080f / 640f, gui.pixelInset.width, 3);
 
         toggle.gameObject.SendMessage("OnMouseUpAsButton");
         Assert.True(settings.value);

@@ -67,7 +67,7 @@ namespace MimeVex
             secondaryViewTarget = Go.transform;
             secondaryViewTarget.parent = target;
             secondaryViewTarget.localPosition = Vector3.zero;
-            secondaryViewTarget.localRotation = Quaternion.Euler(target.forward + new Vector3(0, AngleDifference, 0));
+            secondaryViewTarget.localRotation = Quaternion.Euler(0, AngleDifference, 0);
             primaryViewTarget = target;
         }
 
@@ -78,8 +78,9 @@ namespace MimeVex
 
             if (!target) return;
 
-            // Covers a target assigned after Start, which never built the pivot.
-            if (target != null && secondaryViewTarget == null)
+            // Covers a target assigned after Start, which never built the pivot, or one that
+            // replaces the target already followed.
+            if (target != secondaryViewTarget && target != primaryViewTarget)
             {
                 CreateGameObjects();
             }
