@@ -4,14 +4,10 @@ using Xunit;
 
 public class ButtonTest : ButtonTests<Button>
 {
-    // Button scales by the screen height alone: 1080 / 640.
-    protected override float Scale => 1080f / 640f;
 }
 
 public class Button2Test : ButtonTests<Button2>
 {
-    // Button2 scales by the screen height alone as well, not by both ratios.
-    protected override float Scale => 1080f / 640f;
 }
 
 /// <summary>
@@ -20,8 +16,9 @@ public class Button2Test : ButtonTests<Button2>
 /// </summary>
 public abstract class ButtonTests<T> : EngineTest where T : MonoBehaviour, new()
 {
-    // Pixels a design unit becomes on 1920x1080 against 960x640, or on 1080x1920 against 640x960.
-    protected abstract float Scale { get; }
+    // Pixels a design unit becomes on 1920x1080 against 960x640, or on 1080x1920 against 640x960:
+    // one screen ratio, 1080 / 640, for both buttons.
+    private const float Scale = 1080f / 640f;
 
     private static T AddButton(string action, string sceneNameOrURL = null, GameObject classReference = null)
     {
